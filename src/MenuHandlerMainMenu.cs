@@ -78,7 +78,6 @@ public class MenuHandlerMainMenu : MonoBehaviour {
 		Traf.sprite = Oneway;
 	else
 		{
-		PlayerPrefs.SetInt("TrafficSide",0);
 		Traf.sprite = twoway;
 		}
 		
