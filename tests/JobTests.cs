@@ -41,9 +41,11 @@ public class JobTests {
 	}
 
 	static string Output(Action action) {
+		TextWriter console = Console.Out;
 		var output = new StringWriter();
 		Console.SetOut(output);
 		action();
+		Console.SetOut(console);
 		return output.ToString().Trim();
 	}
 
