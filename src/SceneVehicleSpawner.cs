@@ -111,7 +111,7 @@ public class SceneVehicleSpawner : MonoBehaviour{
 			}
 
 			// Gives the car a starting push so a highway run does not begin from a standstill.
-			tt.GetComponent<Rigidbody>().AddRelativeForce(tt.transform.forward * 250f, ForceMode.Acceleration);
+			tt.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 250f, ForceMode.Acceleration);
 			tt.GetComponent<RCCCarControllerV2>().highwayMode = true;
 			tt.GetComponent<RCCCarControllerV2>().highspeedsteerAngle = 15;
 			tt.AddComponent<PlayerHandler>();

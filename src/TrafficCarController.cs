@@ -67,8 +67,8 @@ public class TrafficCarController : MonoBehaviour {
 	}
 	
 	void FixedUpdate() {		
-		// Resetting rotation every physics step keeps the car level and facing world forward.
-		gameObject.transform.rotation = Quaternion.Euler(0 ,0 , 0);//No Roll and Pitch cause its an infinite Runner
+		// Resetting rotation each step until a crash keeps the car level and facing world forward.
+		if(!crashed) gameObject.transform.rotation = Quaternion.Euler(0 ,0 , 0);//No Roll and Pitch cause its an infinite Runner
 		
 		SignalLights();
 		// Velocity magnitude is scaled by 3. For example, 10 units per second gives a speed of 30
