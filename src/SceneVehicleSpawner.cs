@@ -54,9 +54,9 @@ public class SceneVehicleSpawner : MonoBehaviour{
 	}
 
 	private  void Spawn(int carIndex){
-		GameObject tt = Instantiate(player[(PlayerPrefs.GetInt("CarIndex"))], transform.position, transform.rotation) as GameObject;
-		TrailRenderer[] trails = tt.GetComponentsInChildren<TrailRenderer>();
-		Light[] allLights = tt.GetComponentsInChildren<Light>();
+		GameObject car = Instantiate(player[carIndex], transform.position, transform.rotation) as GameObject;
+		TrailRenderer[] trails = car.GetComponentsInChildren<TrailRenderer>();
+		Light[] allLights = car.GetComponentsInChildren<Light>();
 		Light[] allLightsLensFlare = FindObjectsOfType(typeof(Light)) as Light[];
 
 		// When "LensFlares" is 0 or was never set, flares are stripped from every light in the
@@ -76,16 +76,16 @@ public class SceneVehicleSpawner : MonoBehaviour{
 
 		switch(_gameType){
 		case GameType.freeRoamMode:
-			tt.AddComponent<PlayerHandler>();
-			carCamera.playerCar = tt.transform;
-			carCamera.distance = tt.GetComponent<VehicleCameraConfig>().distance;
-			carCamera.height = tt.GetComponent<VehicleCameraConfig>().height;
-			carCamera.reverseCam = tt.GetComponent<VehicleCameraConfig>().reverseCam;
+			car.AddComponent<PlayerHandler>();
+			carCamera.playerCar = car.transform;
+			carCamera.distance = car.GetComponent<VehicleCameraConfig>().distance;
+			carCamera.height = car.GetComponent<VehicleCameraConfig>().height;
+			carCamera.reverseCam = car.GetComponent<VehicleCameraConfig>().reverseCam;
 			
 			if(carIndex == 8){
-				GameObject temp = GameObject.Find("Platforms");
-				if(temp)
-					temp.SetActive(false);
+				GameObject platforms = GameObject.Find("Platforms");
+				if(platforms)
+					platforms.SetActive(false);
 			}
 			// Play counts read 0 when unset, so the first free-roam run stores 1.
 			int freeRoamPlays = PlayerPrefs.GetInt("FreeRoamPlays");
@@ -95,26 +95,26 @@ public class SceneVehicleSpawner : MonoBehaviour{
 
 		case GameType.highwayMode:
 			// Both pools need their player set before Initializing runs.
-			RoadPooling.Instance.player = tt.transform;
-			CoinsPooling.Instance.player = tt.transform;
+			RoadPooling.Instance.player = car.transform;
+			CoinsPooling.Instance.player = car.transform;
 			RoadPooling.Instance.Initializing();
 			CoinsPooling.Instance.Initializing();
 			// A "TrafficSide" value other than 0 or 1 starts no traffic.
 			if(PlayerPrefs.GetInt("TrafficSide") ==  0){
-				TrafficPooling.Instance.player = tt.transform;
+				TrafficPooling.Instance.player = car.transform;
 				TrafficPooling.Instance.Initializing();
 			}else if(PlayerPrefs.GetInt("TrafficSide") == 1){
-				TrafficFront.Instance.player = tt.transform;
-				TrafficOppposite.Instance.player = tt.transform;
+				TrafficFront.Instance.player = car.transform;
+				TrafficOppposite.Instance.player = car.transform;
 				TrafficFront.Instance.Initializing();
 				TrafficOppposite.Instance.Initializing();
 			}
 
 			// Gives the car a starting push so a highway run does not begin from a standstill.
-			tt.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 250f, ForceMode.Acceleration);
-			tt.GetComponent<RCCCarControllerV2>().highwayMode = true;
-			tt.GetComponent<RCCCarControllerV2>().highspeedsteerAngle = 15;
-			tt.AddComponent<PlayerHandler>();
+			car.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 250f, ForceMode.Acceleration);
+			car.GetComponent<RCCCarControllerV2>().highwayMode = true;
+			car.GetComponent<RCCCarControllerV2>().highspeedsteerAngle = 15;
+			car.AddComponent<PlayerHandler>();
 			int highwayPlays = PlayerPrefs.GetInt("TotalHighwayPlays");
 			highwayPlays++;
 			PlayerPrefs.SetInt("TotalHighwayPlays", highwayPlays);
@@ -122,12 +122,12 @@ public class SceneVehicleSpawner : MonoBehaviour{
 
 		case GameType.arenaMode:
 			ArenaHandler arenaHandler = FindObjectOfType<ArenaHandler>();
-			tt.AddComponent<PlayerHandler>();
-			arenaHandler.playerCar = tt;
-			carCamera.playerCar = tt.transform;
-			carCamera.distance = tt.GetComponent<VehicleCameraConfig>().distance;
-			carCamera.height = tt.GetComponent<VehicleCameraConfig>().height;
-			carCamera.reverseCam = tt.GetComponent<VehicleCameraConfig>().reverseCam;
+			car.AddComponent<PlayerHandler>();
+			arenaHandler.playerCar = car;
+			carCamera.playerCar = car.transform;
+			carCamera.distance = car.GetComponent<VehicleCameraConfig>().distance;
+			carCamera.height = car.GetComponent<VehicleCameraConfig>().height;
+			carCamera.reverseCam = car.GetComponent<VehicleCameraConfig>().reverseCam;
 			arenaHandler.SpawnAI();
 			int totalArenaPlays = PlayerPrefs.GetInt("TotalArenaPlays");
 			totalArenaPlays++;
@@ -154,7 +154,7 @@ public class SceneVehicleSpawner : MonoBehaviour{
 			break;
 		
 		case DayType.night:
-			tt.SendMessage("EnableNightMode", SendMessageOptions.DontRequireReceiver);
+			car.SendMessage("EnableNightMode", SendMessageOptions.DontRequireReceiver);
 			if(trails.Length > 0){
 				foreach(TrailRenderer tr in trails){
 					tr.enabled = true;
