@@ -216,16 +216,15 @@ public class MenuHandlerMainMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("CarIndex", carIndex);
 	}
 
-	public void SelectScene(string selectedLevelIndex)
+	public void SelectScene(string sceneName)
 	{
-		PlayerPrefs.SetString("SceneIndex", selectedLevelIndex);
+		PlayerPrefs.SetString("SceneIndex", sceneName);
 	}
 
 	public void StartScene()
 	{
-		string chosenIndex = PlayerPrefs.GetString("SceneIndex");
 		// The stored string is used as the scene name, so SelectScene must run before this.
-		Application.LoadLevel(chosenIndex);
+		Application.LoadLevel(PlayerPrefs.GetString("SceneIndex"));
 	}
 			
 
